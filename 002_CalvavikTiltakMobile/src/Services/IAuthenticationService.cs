@@ -1,0 +1,15 @@
+using Calvavik.Tiltak.Mobile.Dto;
+using Calvavik.Tiltak.Mobile.ViewModels.Base;
+using System.Threading.Tasks;
+
+namespace Calvavik.Tiltak.Mobile.Services
+{
+    /// <summary>
+    /// Login reports only success. ValidateCredentials returns a LoginResponse.
+    /// </summary>
+    public interface IAuthenticationService
+    {
+        Task<LoginResponse> ValidateCredentials(LoginDto login);
+        Task<bool> Login(LoginDto login);
+    }
+}
