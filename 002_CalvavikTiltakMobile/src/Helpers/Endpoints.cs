@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Calvavik.Tiltak.Entities.Entities;
-using Calvavik.Tiltak.Entities.Enums;
 using Newtonsoft.Json;
 using Calvavik.Tiltak.Entities.Helpers;
 using Calvavik.Tiltak.Entities.Dto;

@@ -106,15 +106,21 @@ namespace Calvavik.Tiltak.Mobile.Services
         /// <returns>The requested entity - if found</returns>
         public async Task<T> Get(int id, Query filters)
         {
-            var uri = Endpoints.GetUrl(typeof(T), id.ToString(), null, filters);
+            return await GetItem<T>(Endpoints.GetUrl(typeof(T), id.ToString(), null, filters));
+        }
 
+        /// <summary>
+        /// Reads one object of any type from a built URL, as Get(id, filters) does.
+        /// </summary>
+        protected async Task<TItem> GetItem<TItem>(string uri)
+        {
             try
             {
                 var response = await _client.GetAsync(uri);
                 
                 if (response.IsSuccessStatusCode)
                 {
-                    return JsonConvert.DeserializeObject<T>(await response.Content.ReadAsStringAsync(), _dateFormat);
+                    return JsonConvert.DeserializeObject<TItem>(await response.Content.ReadAsStringAsync(), _dateFormat);
                 }
 
                 if (response.StatusCode == HttpStatusCode.Unauthorized)
@@ -128,7 +134,7 @@ namespace Calvavik.Tiltak.Mobile.Services
             
             // Not found, 401, other errors and exceptions all return default(T): null for
             // reference types, the zero value for value types.
-            return default(T);
+            return default(TItem);
         }
 
         /// <summary>
@@ -141,14 +147,20 @@ namespace Calvavik.Tiltak.Mobile.Services
         public async Task<PagedList<T>> Get(ListPaginationMetadata paginatedParameters,
             Query filters = null, Dictionary<string, string> urlParams = null)
         {
-            var uri = Endpoints.GetUrl(typeof(T), null, paginatedParameters, filters, urlParams);
-            
+            return await GetPage<T>(Endpoints.GetUrl(typeof(T), null, paginatedParameters, filters, urlParams));
+        }
+
+        /// <summary>
+        /// Reads one page of any type from a built URL, as the list Get does.
+        /// </summary>
+        protected async Task<PagedList<TItem>> GetPage<TItem>(string uri)
+        {
             try
             {
                 var response = await _client.GetAsync(uri);
                 if (response.IsSuccessStatusCode)
                 {
-                    var items = JsonConvert.DeserializeObject<List<T>>(await response.Content.ReadAsStringAsync(), _dateFormat);
+                    var items = JsonConvert.DeserializeObject<List<TItem>>(await response.Content.ReadAsStringAsync(), _dateFormat);
                     
                     ListPaginationMetadata pagination = null;
                     try
@@ -172,7 +184,7 @@ namespace Calvavik.Tiltak.Mobile.Services
                         };
                     }
 
-                    return new PagedList<T>(items, pagination.TotalCount, pagination.PageNumber, pagination.PageSize);
+                    return new PagedList<TItem>(items, pagination.TotalCount, pagination.PageNumber, pagination.PageSize);
                 }
 
                 if (response.StatusCode == HttpStatusCode.Unauthorized)

@@ -1,5 +1,4 @@
 using Calvavik.Tiltak.Mobile.Dto;
-using Calvavik.Tiltak.Mobile.ViewModels.Base;
 using System.Threading.Tasks;
 
 namespace Calvavik.Tiltak.Mobile.Services

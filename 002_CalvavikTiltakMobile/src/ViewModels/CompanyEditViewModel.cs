@@ -1,6 +1,5 @@
 using Calvavik.Tiltak.Entities.Entities;
 using Calvavik.Tiltak.Entities.Dto;
-using Calvavik.Tiltak.Mobile.Extensions;
 using Calvavik.Tiltak.Mobile.Services;
 using System;
 using System.Collections.Generic;
@@ -325,7 +324,7 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
             // object with the one from the server.
             Model = new ActorActor()
             {
-                SystemActorTypeId = (int)Enums.ActorType.Company
+                SystemActorTypeId = Constants.PatEnumsSystemActorType.Company
             };
 
             if (companyId.HasValue)
@@ -568,7 +567,7 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
                         Address2 = addr.Length >= 2 ? addr[1] : Address2;
                         Address3 = addr.Length >= 3 ? addr[2] : Address3;
                     }
-                    PostalPlace = company.ForretningsAdresse.Postnummer ?? PostalPlace;
+                    PostalPlace = company.ForretningsAdresse.Poststed ?? PostalPlace;
                     PostalCode = company.ForretningsAdresse.Postnummer ?? PostalCode;
                     // The organisation number is copied only when the register entry has a
                     // business address.

@@ -4,11 +4,8 @@ using Calvavik.Tiltak.Entities.Entities;
 using Calvavik.Tiltak.Entities.Dto;
 using Calvavik.Tiltak.Mobile.Helpers;
 using Calvavik.Tiltak.Mobile.Services;
-using Calvavik.Tiltak.Entities.Extensions;
-using Calvavik.Tiltak.Mobile.Extensions;
 using Calvavik.Tiltak.Entities.Helpers;
 using System.Collections.ObjectModel;
-using Calvavik.Tiltak.Mobile.Pages;
 using Calvavik.Tiltak.Mobile.Models;
 using System.Linq;
 

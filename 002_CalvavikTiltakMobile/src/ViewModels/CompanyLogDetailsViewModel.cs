@@ -148,10 +148,7 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
             set
             {
                 Participant = value;
-
-                // The raised name differs from this property's name, so bindings on
-                // SelectedParticipant are not notified by this setter.
-                OnPropertyChanged("SelectedActor");
+                OnPropertyChanged(nameof(SelectedParticipant));
             }
         }
 
@@ -423,7 +420,7 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
             get { return new Command(() => DetailsVisible = !DetailsVisible); }
         }
 
-        public string PageTitle
+        public override string PageTitle
         {
             get
             {

@@ -4,7 +4,6 @@ using System.Windows.Input;
 
 using Calvavik.Tiltak.Mobile.Helpers;
 using Calvavik.Tiltak.Mobile.Services;
-using Calvavik.Tiltak.Mobile.Utils;
 
 using Xamarin.Forms;
 

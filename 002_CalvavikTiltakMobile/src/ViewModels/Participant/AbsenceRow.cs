@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using Calvavik.Tiltak.Entities.Entities;
-using Calvavik.Tiltak.Mobile.Annotations;
 
 namespace Calvavik.Tiltak.Mobile.ViewModels.Participant
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Input;
 
-using Calvavik.Tiltak.Entities.AuthEntities;
 using Calvavik.Tiltak.Entities.Entities;
 using Calvavik.Tiltak.Entities.Helpers;
 using Calvavik.Tiltak.Mobile.Helpers;

@@ -1,5 +1,4 @@
 using Calvavik.Tiltak.Entities.Entities;
-using Calvavik.Tiltak.Entities.ViewModels.Participant;
 using Calvavik.Tiltak.Mobile.Services;
 using Calvavik.Tiltak.Mobile.Views;
 using Xamarin.Forms;

@@ -33,7 +33,7 @@ namespace Calvavik.Tiltak.Mobile.ViewModels.Participant
             OnTappedNavigate(new ActorDetailsPage(Actor, true, null, true, editCommand: new Command(()=>
             {
                 IsBusy = true;
-                Navigation.PushAsync(new ActorEditPage(Actor, isNav:true));
+                Navigation.PushAsync(new ActorEditPage(Actor, extendedView: true, showPicture: true));
                 IsBusy = false;
             })));
         });

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using Calvavik.Tiltak.Entities.Entities;
 using Calvavik.Tiltak.Mobile.Helpers;
-using Calvavik.Tiltak.Mobile.Helpers.Modal;
 using Calvavik.Tiltak.Mobile.Models;
 using Calvavik.Tiltak.Mobile.Services;
 using Xamarin.Forms;

@@ -29,11 +29,7 @@ namespace Calvavik.Tiltak.Mobile.Views.Companies
             _vm.IsBusy = true;
 
             var actor = (Mobile.Models.ActorListItemModel)e.SelectedItem;
-            await Navigation.PushAsync(new Mobile.Views.ActorDetailsPage(
-                    actor: actor.Actor,
-                    isUser: false,
-                    fromPageTitle: "Ekstern"
-                    ));
+            await Navigation.PushAsync(new ActorDetailsPage(actor.Actor, false, "Ekstern", false, null));
 
             // Clearing the selection lets the same row be tapped again later; this re-raises
             // ItemSelected with a null item, which the IsBusy guard skips.

@@ -50,7 +50,7 @@ namespace Calvavik.Tiltak.Mobile.Views.Companies
             }
         }
 
-        protected void AddButton_Clicked(object sender, SelectedItemChangedEventArgs e)
+        protected void AddButton_Clicked(object sender, EventArgs e)
         {
             async void addButtonClickedAction()
             {

@@ -52,7 +52,7 @@ namespace Calvavik.Tiltak.Mobile.Views.Participant {
             IsBusy = false;
         }
 
-        public async void OnAddItemClicked() {
+        public async void OnAddItemClicked(object sender, EventArgs e) {
             if (IsBusy) { return; }
             IsBusy = true;
             await Navigation.PushAsync(new ParticipantAbsenceEditPage(_actor, null, ForceUpdate));

@@ -39,7 +39,7 @@ namespace Calvavik.Tiltak.Mobile.Views.Companies.Edit
         {
             // Advances only when the current step's fields pass partial validation. Otherwise the
             // same step stays on screen.
-            if (State <= FormState.Third && _vm.ValidatePartial(State)) State += 1;
+            if (State <= FormState.Final && _vm.ValidatePartial(State)) State += 1;
             EvaluateVisibility();
         }
 
