@@ -1,7 +1,6 @@
 // Stand-in for the Calvavik Tiltak REST server (with its SMS service and the public BrReg register)
 // that the phone app calls. Written from the app's calls as described in /work/shared/API.md; the
 // data lives in memory, loaded from seed.json at start.
-using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -60,10 +59,30 @@ internal static class Json
         catch (JsonException) { return null; }
     }
 
+    /// <summary>The request body as a JSON object with PascalCase names (camelCase clients are accepted too).</summary>
     public static async Task<JObject> ReadBody(HttpRequest request)
     {
         using var reader = new StreamReader(request.Body);
-        return Parse(await reader.ReadToEndAsync()) as JObject;
+        return Pascal(Parse(await reader.ReadToEndAsync())) as JObject;
+    }
+
+    private static JToken Pascal(JToken token)
+    {
+        switch (token)
+        {
+            case JObject obj:
+                var result = new JObject();
+                foreach (var p in obj.Properties())
+                {
+                    var name = p.Name.Length == 0 ? p.Name : char.ToUpperInvariant(p.Name[0]) + p.Name[1..];
+                    result[name] = Pascal(p.Value);
+                }
+                return result;
+            case JArray array:
+                return new JArray(array.Select(Pascal));
+            default:
+                return token;
+        }
     }
 
     public static IResult Result(JToken value, int status = 200) =>

@@ -82,7 +82,8 @@ namespace Calvavik.Tiltak.StandIn
             {
                 if (Volatile.Read(ref _busy) == 0
                     && HttpWatch.InFlight == 0
-                    && _clock.ElapsedMilliseconds - Interlocked.Read(ref _lastActivityMs) >= quietMs)
+                    && _clock.ElapsedMilliseconds - Interlocked.Read(ref _lastActivityMs) >= quietMs
+                    && Environment.TickCount64 - HttpWatch.LastStop >= quietMs)
                     return;
                 Thread.Sleep(10);
             }
@@ -114,7 +115,10 @@ namespace Calvavik.Tiltak.StandIn
     {
         private static int _inFlight;
         private static IDisposable _all;
+        private static long _lastStop;
         public static int InFlight => Volatile.Read(ref _inFlight);
+        /// <summary>When the last request ended (Environment.TickCount64): its continuation follows.</summary>
+        public static long LastStop => Interlocked.Read(ref _lastStop);
 
         public static void Start()
         {
@@ -125,7 +129,11 @@ namespace Calvavik.Tiltak.StandIn
                     listener.Subscribe(new Observer<System.Collections.Generic.KeyValuePair<string, object>>(e =>
                     {
                         if (e.Key == "System.Net.Http.HttpRequestOut.Start") Interlocked.Increment(ref _inFlight);
-                        else if (e.Key == "System.Net.Http.HttpRequestOut.Stop") Interlocked.Decrement(ref _inFlight);
+                        else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
+                        {
+                            Interlocked.Exchange(ref _lastStop, Environment.TickCount64);
+                            Interlocked.Decrement(ref _inFlight);
+                        }
                     }));
             }));
         }

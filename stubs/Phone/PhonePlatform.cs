@@ -102,7 +102,7 @@ namespace Calvavik.Tiltak.StandIn
     {
         protected override void EnableTimer() { }
         protected override void DisableTimer() { }
-        protected override bool SystemEnabled => false;
+        public override bool SystemEnabled => false;
     }
 
     /// <summary>A 360x640 phone screen.</summary>

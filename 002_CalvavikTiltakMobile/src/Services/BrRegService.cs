@@ -10,7 +10,7 @@ namespace Calvavik.Tiltak.Mobile.Services
 {
     public class BrRegService : IBrRegService
     {
-        private const string API_ENDPOINT = "https://data.brreg.no/enhetsregisteret/api";
+        private static readonly string API_ENDPOINT = Environment.GetEnvironmentVariable("CALVAVIK_BRREG_API") ?? "https://data.brreg.no/enhetsregisteret/api";
         private const string API_UNIT_PARTIAL = "/enheter";
 
         protected readonly HttpClient _client;
