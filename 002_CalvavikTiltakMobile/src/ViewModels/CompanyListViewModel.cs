@@ -252,9 +252,9 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
             var items = new InfiniteScrollCollection<CompanyListItemModel>();
             var listObj = GetCurrentObjectList();
             // With SearchVisible true, this returns _latestSearchData, which GetItems does not
-            // write: SetCurrentPagedList ignores search mode and writes the cursor of the selected
-            // filter instead.
-            var listPaged = GetCurrentPagedList();
+            // write: SetCurrentPagedList ignores search mode and writes the cursor of the filter
+            // passed in.
+            var listPaged = GetCurrentPagedList(filter);
 
             // While another load is running, this returns an empty page instead of waiting, so a
             // scroll event during a load adds nothing.
@@ -266,7 +266,7 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
                 // Only the local variable is replaced here; the stored collections are not
                 // changed. The effect of clearList is that it resets the page cursor.
                 listObj = new InfiniteScrollCollection<CompanyListItemModel>();
-                SetCurrentPagedList(null);
+                SetCurrentPagedList(listPaged = null, filter);
             }
 
             try
@@ -300,7 +300,7 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
                         items.Add(new CompanyListItemModel(companyListItemDto, true));
                     }
 
-                    SetCurrentPagedList(data);
+                    SetCurrentPagedList(data, filter);
                 }
             }
             catch (Exception ex)
@@ -320,18 +320,19 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
                 return;
 
             // Replaces Companies, which through the setter attaches a fresh OnLoadMore handler,
-            // but VisibleCompanies keeps showing the collection it was bound to before.
+            // and shows it again when it is the visible list.
             Companies = await GetItems(true, CompanyFilterType.Other);
+            VisibleCompanies = GetCurrentObjectList();
         }
 
-        private PagedList<ActorDto> GetCurrentPagedList()
+        private PagedList<ActorDto> GetCurrentPagedList(CompanyFilterType filter)
         {
             if (SearchVisible)
             {
                 return _latestSearchData;
             }
 
-            switch ((CompanyFilterType)SelectedFilter)
+            switch (filter)
             {
                 case CompanyFilterType.Other:
                 case CompanyFilterType.HasExternallyPlacedActor:
@@ -343,12 +344,9 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
             }
         }
 
-        private void SetCurrentPagedList(PagedList<ActorDto> data)
+        private void SetCurrentPagedList(PagedList<ActorDto> data, CompanyFilterType filter)
         {
-            // Chooses the page cursor from SelectedFilter, not from the filter passed to GetItems.
-            // A load for CompanyFilterType.Other while IsMine is selected therefore stores its
-            // page in _latestMyData.
-            switch ((CompanyFilterType)SelectedFilter)
+            switch (filter)
             {
                 case CompanyFilterType.Other:
                 case CompanyFilterType.HasExternallyPlacedActor:
