@@ -83,8 +83,9 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
             {
                 _model = value;
                 // An empty property name tells bindings that every property changed, so all fields
-                // that read through Model refresh when it is replaced after loading.
-                OnPropertyChanged(string.Empty);
+                // that read through Model refresh when it is replaced after loading; a loaded
+                // model is no change of the user's.
+                OnPropertyChanged(string.Empty, true);
             }
         }
         public ICommand OnSaveCommand { get; private set; }
