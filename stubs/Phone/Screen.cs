@@ -367,7 +367,7 @@ namespace Calvavik.Tiltak.StandIn
             var cache = _cells.GetOrCreateValue(list);
             var proxy = ((ITemplatedItemsList<Cell>)list.TemplatedItems).ListProxy;
             var item = index < proxy.Count ? proxy[index] : null;
-            if (cache.TryGetValue(index, out var kept) && Equals(kept.Item, item)) return kept.Cell;
+            if (cache.TryGetValue(index, out var kept) && Equals(kept.Item, item) && Equals(kept.Cell.BindingContext, item)) return kept.Cell;
             var cell = list.TemplatedItems[index];
             cache[index] = (item, cell);
             return cell;
