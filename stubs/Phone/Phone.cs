@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Calvavik.Tiltak.Mobile.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -21,6 +22,8 @@ namespace Calvavik.Tiltak.StandIn
         private static PhoneLoop _loop;
         private static Phone _current;
         private static readonly object DialogSubscriber = new object();
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<NavigationPage, object> NavigationHooked =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<NavigationPage, object>();
 
         private readonly object _logLock = new object();
         private readonly List<string> _pendingLog = new List<string>();
@@ -218,6 +221,12 @@ namespace Calvavik.Tiltak.StandIn
         private static void EnablePlatform(Element element)
         {
             if (element is VisualElement visual && !visual.IsPlatformEnabled) visual.IsPlatformEnabled = true;
+            // As a renderer does, a push ends on a later turn of the loop, not inside the call.
+            if (element is NavigationPage nav && !NavigationHooked.TryGetValue(nav, out _))
+            {
+                NavigationHooked.Add(nav, null);
+                nav.PushRequested += (s, a) => { var done = new TaskCompletionSource<bool>(); _loop.Post(() => done.SetResult(true)); a.Task = done.Task; };
+            }
             foreach (var child in ((IElementController)element).LogicalChildren.ToList()) EnablePlatform(child);
         }
 
