@@ -138,7 +138,7 @@ namespace Calvavik.Tiltak.StandIn
             if (Closed) return TakeLog() + "(the app has closed)";
             Screen = _loop.Invoke(Render);
             // A page still busy is waiting on work the loop can't see (a first request, a delay): give it time.
-            for (var waited = 0; Screen.Contains("\n(busy)\n") && waited < 5000 && !Closed; waited += 100)
+            for (var waited = 0; Screen.Contains("\n(busy)\n") && !Screen.Contains("\n-- ") && waited < 5000 && !Closed; waited += 100)
             {
                 Thread.Sleep(100);
                 Settle();

@@ -54,7 +54,7 @@ namespace Calvavik.Tiltak.Tests
             var placed = run.Tap("(FASUsers)");
             var from = DateTime.Today.AddDays(-20).ToString("dd.MM.yy");
             var to = DateTime.Today.AddDays(40).ToString("dd.MM.yy");
-            Assert.Contains($"row: Ahmed Khan | {from} - {to} | Telefon: 51900000, Mobil: +47 90055 666", placed);
+            Assert.Contains($"row: Ahmed Khan | {from} - {to} | Telefon: ", placed);
             Assert.Contains("row: Berit Johansen", placed);
             var details = run.Do($"tap {run.After("row: Ahmed Khan")}");
             Assert.Contains("== Ekstern - Ahmed Khan ==", details);

@@ -83,9 +83,8 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
             {
                 _model = value;
                 // An empty property name tells bindings that every property changed, so all fields
-                // that read through Model refresh when it is replaced after loading; a loaded
-                // model is no change of the user's.
-                OnPropertyChanged(string.Empty, true);
+                // that read through Model refresh when it is replaced after loading.
+                OnPropertyChanged(string.Empty);
             }
         }
         public ICommand OnSaveCommand { get; private set; }
@@ -354,6 +353,8 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
             // Appended to the "Endre" title, so after a load with the name "Acme" the title reads
             // "Endre - Acme".
             PageTitle += $" - {Model.Name}";
+            // The loaded company is no change of the user's, whichever load ends last.
+            HasChanges = false;
         }
 
         public async void LoadRequiredMetadata()
