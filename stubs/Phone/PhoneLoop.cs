@@ -116,13 +116,17 @@ namespace Calvavik.Tiltak.StandIn
         private static int _inFlight;
         private static IDisposable _all;
         private static long _lastStop;
-        public static int InFlight => Volatile.Read(ref _inFlight);
+        private static int _sent;
+        private static Telemetry _telemetry;
+        /// <summary>Requests started and not ended, as either of the runtime's two HTTP event streams tells.</summary>
+        public static int InFlight => Math.Max(Volatile.Read(ref _inFlight), Volatile.Read(ref _sent));
         /// <summary>When the last request ended (Environment.TickCount64): its continuation follows.</summary>
         public static long LastStop => Interlocked.Read(ref _lastStop);
 
         public static void Start()
         {
             if (_all != null) return;
+            _telemetry = new Telemetry();
             _all = DiagnosticListener.AllListeners.Subscribe(new Observer<DiagnosticListener>(listener =>
             {
                 if (listener.Name == "HttpHandlerDiagnosticListener")
@@ -136,6 +140,25 @@ namespace Calvavik.Tiltak.StandIn
                         }
                     }));
             }));
+        }
+
+        /// <summary>The HttpClient's own request events (EventSource "System.Net.Http").</summary>
+        private sealed class Telemetry : System.Diagnostics.Tracing.EventListener
+        {
+            protected override void OnEventSourceCreated(System.Diagnostics.Tracing.EventSource source)
+            {
+                if (source.Name == "System.Net.Http") EnableEvents(source, System.Diagnostics.Tracing.EventLevel.Informational);
+            }
+
+            protected override void OnEventWritten(System.Diagnostics.Tracing.EventWrittenEventArgs e)
+            {
+                if (e.EventName == "RequestStart") Interlocked.Increment(ref _sent);
+                else if (e.EventName == "RequestStop")
+                {
+                    Interlocked.Exchange(ref _lastStop, Environment.TickCount64);
+                    Interlocked.Decrement(ref _sent);
+                }
+            }
         }
 
         private sealed class Observer<T> : IObserver<T>
