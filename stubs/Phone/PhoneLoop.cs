@@ -110,39 +110,21 @@ namespace Calvavik.Tiltak.StandIn
         }
     }
 
-    /// <summary>Counts HttpClient requests in flight (the runtime's HTTP diagnostic events).</summary>
+    /// <summary>Counts HttpClient requests in flight (the HttpClient's own events, EventSource "System.Net.Http").</summary>
     internal static class HttpWatch
     {
         private static int _inFlight;
-        private static IDisposable _all;
         private static long _lastStop;
-        private static int _sent;
         private static Telemetry _telemetry;
-        /// <summary>Requests started and not ended, as either of the runtime's two HTTP event streams tells.</summary>
-        public static int InFlight => Math.Max(Volatile.Read(ref _inFlight), Volatile.Read(ref _sent));
+        public static int InFlight => Volatile.Read(ref _inFlight);
         /// <summary>When the last request ended (Environment.TickCount64): its continuation follows.</summary>
         public static long LastStop => Interlocked.Read(ref _lastStop);
 
         public static void Start()
         {
-            if (_all != null) return;
-            _telemetry = new Telemetry();
-            _all = DiagnosticListener.AllListeners.Subscribe(new Observer<DiagnosticListener>(listener =>
-            {
-                if (listener.Name == "HttpHandlerDiagnosticListener")
-                    listener.Subscribe(new Observer<System.Collections.Generic.KeyValuePair<string, object>>(e =>
-                    {
-                        if (e.Key == "System.Net.Http.HttpRequestOut.Start") Interlocked.Increment(ref _inFlight);
-                        else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
-                        {
-                            Interlocked.Exchange(ref _lastStop, Environment.TickCount64);
-                            Interlocked.Decrement(ref _inFlight);
-                        }
-                    }));
-            }));
+            if (_telemetry == null) _telemetry = new Telemetry();
         }
 
-        /// <summary>The HttpClient's own request events (EventSource "System.Net.Http").</summary>
         private sealed class Telemetry : System.Diagnostics.Tracing.EventListener
         {
             protected override void OnEventSourceCreated(System.Diagnostics.Tracing.EventSource source)
@@ -152,22 +134,13 @@ namespace Calvavik.Tiltak.StandIn
 
             protected override void OnEventWritten(System.Diagnostics.Tracing.EventWrittenEventArgs e)
             {
-                if (e.EventName == "RequestStart") Interlocked.Increment(ref _sent);
+                if (e.EventName == "RequestStart") Interlocked.Increment(ref _inFlight);
                 else if (e.EventName == "RequestStop")
                 {
                     Interlocked.Exchange(ref _lastStop, Environment.TickCount64);
-                    Interlocked.Decrement(ref _sent);
+                    Interlocked.Decrement(ref _inFlight);
                 }
             }
-        }
-
-        private sealed class Observer<T> : IObserver<T>
-        {
-            private readonly Action<T> _next;
-            public Observer(Action<T> next) { _next = next; }
-            public void OnCompleted() { }
-            public void OnError(Exception error) { }
-            public void OnNext(T value) => _next(value);
         }
     }
 }
