@@ -266,7 +266,8 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
                 // Only the local variable is replaced here; the stored collections are not
                 // changed. The effect of clearList is that it resets the page cursor.
                 listObj = new InfiniteScrollCollection<CompanyListItemModel>();
-                SetCurrentPagedList(listPaged = null, filter);
+                listPaged = null;
+                SetCurrentPagedList(null, filter);
             }
 
             try
