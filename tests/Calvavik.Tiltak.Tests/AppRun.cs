@@ -91,6 +91,9 @@ namespace Calvavik.Tiltak.Tests
             return int.Parse(target.Groups[1].Value);
         }
 
+        /// <summary>The row count the screen gives for its (first) list.</summary>
+        public static int Rows(string screen) => int.Parse(Regex.Match(screen, @"list: (\d+) rows").Groups[1].Value);
+
         public void Dispose()
         {
             Phone?.Dispose();

@@ -1,5 +1,4 @@
 using System;
-using System.Text.RegularExpressions;
 using Calvavik.Tiltak.Entities.Dto;
 using Calvavik.Tiltak.Entities.Entities;
 using Calvavik.Tiltak.Mobile.Services;
@@ -10,7 +9,6 @@ namespace Calvavik.Tiltak.Tests
     /// <summary>The company register: list with filters, paging and search, details, new company with BrReg, edit.</summary>
     public class CompanyJobTests
     {
-        internal static int Rows(string screen) => int.Parse(Regex.Match(screen, @"list: (\d+) rows").Groups[1].Value);
 
         /// <summary>A company of the signed-in user's, made through the app's own service; its unique name.</summary>
         internal static string NewCompany(string prefix)
@@ -51,8 +49,8 @@ namespace Calvavik.Tiltak.Tests
 
             run.Tap("Search");
             var found = run.Do($"search {run.After("search:")} as");
-            Assert.Equal(20, Rows(found));
-            Assert.True(Rows(run.Do($"scroll {run.After("list:")}")) > 20);
+            Assert.Equal(20, AppRun.Rows(found));
+            Assert.True(AppRun.Rows(run.Do($"scroll {run.After("list:")}")) > 20);
             Assert.Contains("picker \"Velg filter...\": Utplasserte", run.Tap("Search"));
         }
 

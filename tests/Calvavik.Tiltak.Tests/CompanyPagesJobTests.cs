@@ -88,8 +88,8 @@ namespace Calvavik.Tiltak.Tests
             using var run = new AppRun();
             OpenCompany(run, "Vaulen Vaskeri");
             var log = run.Tap("(FACommentAlt)");
-            Assert.Equal(20, Rows(log));
-            Assert.Equal(21, Rows(run.Do($"scroll {run.After("list:")}")));
+            Assert.Equal(20, AppRun.Rows(log));
+            Assert.Equal(21, AppRun.Rows(run.Do($"scroll {run.After("list:")}")));
 
             var date = DateTime.Today.AddDays(-1).ToString("dd.MM.yy");
             var details = run.Do($"tap {run.After("row: " + date)}");

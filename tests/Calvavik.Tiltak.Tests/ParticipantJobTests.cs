@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Calvavik.Tiltak.Mobile.Helpers;
 using Calvavik.Tiltak.Mobile.Services;
 using Calvavik.Tiltak.Mobile.Views;
@@ -16,7 +15,6 @@ namespace Calvavik.Tiltak.Tests
         private static readonly byte[] Png = Convert.FromBase64String(
             "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
 
-        private static int Rows(string screen) => int.Parse(Regex.Match(screen, @"list: (\d+) rows").Groups[1].Value);
 
         /// <summary>Signs in and opens the portal of a job seeker from "Mine jobbsøkere".</summary>
         private static AppRun OpenPortal(string name)
@@ -35,15 +33,15 @@ namespace Calvavik.Tiltak.Tests
             Assert.Contains("== Mine jobbsøkere ==", mine);
             Assert.Contains("row: Ahmed Khan | +47 90055 666", mine);
             Assert.DoesNotContain("Julie Karlsen", mine);
-            var first = Rows(mine);
-            var more = Rows(run.Do($"scroll {run.After("list:")}"));
+            var first = AppRun.Rows(mine);
+            var more = AppRun.Rows(run.Do($"scroll {run.After("list:")}"));
             Assert.True(more > first, run.Screen);
-            Assert.Equal(more, Rows(run.Do($"scroll {run.After("list:")}")));
+            Assert.Equal(more, AppRun.Rows(run.Do($"scroll {run.After("list:")}")));
 
             var all = run.Pick("Mine jobbsøkere", "Alle");
             Assert.Contains("row: Julie Karlsen | +47 90955 666", all);
-            Assert.Equal(first, Rows(all));
-            Assert.True(Rows(run.Do($"scroll {run.After("list:")}")) > more, run.Screen);
+            Assert.Equal(first, AppRun.Rows(all));
+            Assert.True(AppRun.Rows(run.Do($"scroll {run.After("list:")}")) > more, run.Screen);
             Assert.Contains("Personalia", run.Tap("Julie Karlsen"));
         }
 

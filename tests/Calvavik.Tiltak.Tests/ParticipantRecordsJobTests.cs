@@ -1,5 +1,4 @@
 using System;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Calvavik.Tiltak.Tests
@@ -9,7 +8,6 @@ namespace Calvavik.Tiltak.Tests
     {
         private static readonly DateTime Today = DateTime.Today;
 
-        private static int Rows(string screen) => int.Parse(Regex.Match(screen, @"list: (\d+) rows").Groups[1].Value);
 
         /// <summary>Signs in and opens a tile of Ahmed Khan's portal.</summary>
         private static AppRun Open(string tile)
@@ -33,8 +31,8 @@ namespace Calvavik.Tiltak.Tests
             var previous = run.Pick("Velg filter", "Forrige mnd.");
             Assert.Contains(lastMonth, previous);
             Assert.DoesNotContain(first.ToString("dd.MM.yy"), previous);
-            var year = Rows(run.Pick("Velg filter", "I år"));
-            Assert.True(Rows(run.Do($"scroll {run.After("list:")}")) > year, run.Screen);
+            var year = AppRun.Rows(run.Pick("Velg filter", "I år"));
+            Assert.True(AppRun.Rows(run.Do($"scroll {run.After("list:")}")) > year, run.Screen);
 
             run.Pick("Velg filter", "Denne mnd.");
             Assert.Contains("== Timeregistrering ==", run.Tap("plus_math.png"));
