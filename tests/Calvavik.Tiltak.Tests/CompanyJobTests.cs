@@ -14,7 +14,7 @@ namespace Calvavik.Tiltak.Tests
         internal static string NewCompany(string prefix)
         {
             var name = prefix + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
-            var company = new ActorActor { Name = name, SystemActorTypeId = 3, Phone = "51234567", ResponsibleActor = Mobile.Helpers.ApplicationStore.CurrentActorId };
+            var company = new ActorActor { Name = name, SystemActorTypeId = 3, Phone = "51234567", IndustryId = 1, EmployedIn = 1, DeploymentStatusId = 1, ResponsibleActor = Mobile.Helpers.ApplicationStore.CurrentActorId };
             Assert.True(new GenericRestService<ActorDto>(null).Create(new ActorDto(company)).GetAwaiter().GetResult());
             return name;
         }
@@ -148,7 +148,9 @@ namespace Calvavik.Tiltak.Tests
             using var run = new AppRun();
             var name = NewCompany("Endres");
             OpenCompany(run, name);
-            Assert.Contains($"entry \"Firmaets navn\": {name}", run.Tap("Edit"));
+            var form = run.Tap("Edit");
+            foreach (var shown in new[] { $"entry \"Firmaets navn\": {name}", "picker: Bygg og anlegg ", "picker: Privat virksomhet ", "picker: Aktiv " })
+                Assert.Contains(shown, form);
             run.Type("Firmaets navn", name + " Ny");
             run.Pick("Bransje", "Reiseliv");
             run.Tap("Fortsett");
@@ -157,7 +159,7 @@ namespace Calvavik.Tiltak.Tests
             run.Type("Adresse", "Torget 2");
             var details = run.Tap("Lagre");
             Assert.Contains($"== {name} Ny ==", details);
-            foreach (var text in new[] { "98765432", "Reiseliv og servering", "Torget 2" })
+            foreach (var text in new[] { "98765432", "Reiseliv og servering", "Torget 2", "Hospiteringsstatus\nAktiv" })
                 Assert.Contains(text, details);
         }
 

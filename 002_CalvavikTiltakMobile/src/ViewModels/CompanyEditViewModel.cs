@@ -374,6 +374,10 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
                 Industries = new ObservableCollection<ActorIndustry>(industry.Result.Where(e => !e.Suspended));
                 Categories = new ObservableCollection<ProgramEmployedIn>(cat.Result.Where(e => !e.Suspended));
                 DeploymentStatuses = new ObservableCollection<ActorDeploymentStatus>(depl.Result.Where(e => !e.Suspended));
+                // A company loaded before the lists gets its selections shown now.
+                OnPropertyChanged(nameof(SelectedIndustry), true);
+                OnPropertyChanged(nameof(SelectedCategory), true);
+                OnPropertyChanged(nameof(SelectedDeploymentStatus), true);
 
             }
             catch (Exception ex)
