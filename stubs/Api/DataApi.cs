@@ -268,7 +268,8 @@ internal sealed class DataApi
 
         if (table.Name == Store.Actors)
         {
-            if (string.IsNullOrWhiteSpace((string)row["Name"]))
+            // A person's Name follows its first and last name on every write; a company keeps its own.
+            if ((int?)row["SystemActorTypeId"] != 3 && !string.IsNullOrWhiteSpace($"{row["FirstName"]}{row["LastName"]}"))
             {
                 row["Name"] = $"{row["FirstName"]} {row["LastName"]}".Trim();
             }

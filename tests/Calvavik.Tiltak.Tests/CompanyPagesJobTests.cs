@@ -27,9 +27,10 @@ namespace Calvavik.Tiltak.Tests
 
             Assert.Contains($"== Kontakt - Nina {last} ==", run.Do($"tap {run.After("row: Nina " + last)}"));
             run.Tap("Edit");
+            run.Type("Etternavn", last + "-Hansen");
             run.Type("Mobilnummer", "40022333");
             Assert.Contains("40022333", run.Tap("Lagre"));
-            Assert.Contains($"row: Nina {last} | Telefon: 51811111, Mobil: 40022333", run.Do("back"));
+            Assert.Contains($"row: Nina {last}-Hansen | Telefon: 51811111, Mobil: 40022333", run.Do("back"));
         }
 
         [Fact]
