@@ -125,13 +125,14 @@ namespace Calvavik.Tiltak.StandIn
                 case "type":
                 case "pick":
                 case "date":
+                case "time":
                 case "toggle":
                 case "search":
                 case "scroll":
                     error = OnLoop(() => Act(verb, rest));
                     break;
                 default:
-                    return "error: unknown command '" + verb + "' (tap n, type n text, pick n choice, date n yyyy-mm-dd, toggle n, search n text, scroll n, answer text, back, wait ms, screen, quit)";
+                    return "error: unknown command '" + verb + "' (tap n, type n text, pick n choice, date n yyyy-mm-dd, time n hh:mm, toggle n, search n text, scroll n, answer text, back, wait ms, screen, quit)";
             }
             if (error != null) return "error: " + error;
             Settle();

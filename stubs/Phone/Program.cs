@@ -6,6 +6,7 @@
 //   type n <text>       type text into an entry, editor or search bar (replaces what is there)
 //   pick n <i or text>  choose in a picker, by index or by (part of) the choice's text
 //   date n <yyyy-mm-dd> set a date picker
+//   time n <hh:mm>      set a time picker
 //   toggle n            flip a switch
 //   search n <text>     type into a search bar and press its search button
 //   scroll n            scroll a list to its end (its last row appears)

@@ -261,8 +261,28 @@ namespace Calvavik.Tiltak.StandIn
                     return;
                 }
                 case TimePicker timePicker:
-                    painter.Line(depth, "time: " + timePicker.Time.ToString(@"hh\:mm"));
+                {
+                    var t = painter.Add("time: " + timePicker.Time.ToString(@"hh\:mm"));
+                    t.Acts["time"] = text =>
+                    {
+                        if (!TimeSpan.TryParseExact(text.Trim(), @"hh\:mm", CultureInfo.InvariantCulture, out var time))
+                            return "time needs hh:mm";
+                        if (!timePicker.IsEnabled) return "[" + t.N + "] is disabled";
+                        timePicker.SetValueFromRenderer(TimePicker.TimeProperty, time);
+                        return null;
+                    };
+                    painter.Line(depth, "[" + t.N + "] " + t.Text + Disabled(timePicker));
+                    texts?.Add(t.Text);
                     return;
+                }
+                case Image image when image.Source is StreamImageSource source:
+                {
+                    // Loaded once per source, as a renderer loads an image.
+                    var text = _loaded.GetValue(source, LoadedSize);
+                    if (texts != null) texts.Add(text);
+                    else painter.Line(depth, text);
+                    return;
+                }
                 case Slider slider:
                     painter.Line(depth, "slider: " + slider.Value.ToString(CultureInfo.InvariantCulture));
                     return;
@@ -450,6 +470,16 @@ namespace Calvavik.Tiltak.StandIn
             string.IsNullOrEmpty(name) ? kind + ": " : kind + " \"" + name + "\": ";
 
         private static string Disabled(VisualElement v) => v.IsEnabled ? "" : " (disabled)";
+
+        private readonly ConditionalWeakTable<StreamImageSource, string> _loaded = new ConditionalWeakTable<StreamImageSource, string>();
+
+        private static string LoadedSize(StreamImageSource source)
+        {
+            using var stream = source.Stream(System.Threading.CancellationToken.None).GetAwaiter().GetResult();
+            var bytes = new System.IO.MemoryStream();
+            stream?.CopyTo(bytes);
+            return "image: " + bytes.Length + " bytes";
+        }
 
         private static string ImageName(Element element)
         {

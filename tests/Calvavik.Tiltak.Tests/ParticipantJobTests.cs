@@ -3,8 +3,6 @@ using System.IO;
 using System.Linq;
 using Calvavik.Tiltak.Mobile.Helpers;
 using Calvavik.Tiltak.Mobile.Services;
-using Calvavik.Tiltak.Mobile.Views;
-using Xamarin.Forms;
 using Xunit;
 
 namespace Calvavik.Tiltak.Tests
@@ -50,7 +48,7 @@ namespace Calvavik.Tiltak.Tests
         {
             using var run = OpenPortal("Ahmed Khan");
             var details = run.Tap("Personalia");
-            Assert.Contains("ImageCircle", details);
+            Assert.Contains("image: 70 bytes", details);
             Assert.Contains("ahmed.khan@epost.no", details);
             run.Do("back");
             Assert.Contains("== Ahmed Khan - Tiltak ==", run.Tap("Tiltak"));
@@ -70,9 +68,7 @@ namespace Calvavik.Tiltak.Tests
             var details = run.Tap("Personalia");
             foreach (var row in new[] { "+47 90055 666", "51900000", "Storgata 10", "Sandnes", "4306", "Ønsker arbeid innen lager" })
                 Assert.Contains(row, details);
-            Assert.Contains("== (untitled) ==", run.Tap("ImageCircle"));
-            var picturePage = (ImagePage)((NavigationPage)Application.Current.MainPage).CurrentPage;
-            Assert.NotNull(((ImageViewModel)picturePage.BindingContext).ImgSource);
+            Assert.Contains("== (untitled) ==\ntoolbar: [1] Home\nimage: 70 bytes", run.Tap("image:"));
             run.Do("back");
 
             var phone = "5" + new Random().Next(1000000, 9999999);
@@ -83,7 +79,7 @@ namespace Calvavik.Tiltak.Tests
             var saved = run.Tap("Lagre");
             Assert.Contains($"[5] {phone}", saved);
             Assert.Contains("Ganddal", saved);
-            Assert.Contains("ImageCircle", saved);
+            Assert.Contains("image: 70 bytes", saved);
         }
 
         [Fact]
@@ -100,8 +96,9 @@ namespace Calvavik.Tiltak.Tests
                 Assert.DoesNotContain("(FAUserCircle)", run.Tap("(FASCamera)"));
                 run.Tap("Fortsett");
                 var saved = run.Tap("Lagre");
-                Assert.Contains("ImageCircle", saved);
+                Assert.Contains($"image: {Png.Length} bytes", saved);
                 Assert.DoesNotContain("(FAUserCircle)", saved);
+                Assert.Contains($"image: {Png.Length} bytes", run.Tap("image:"));
                 var actor = new ActorService(null).Get(305, new Query().AddInclude("ActorPicture")).GetAwaiter().GetResult();
                 Assert.Equal(Png, actor.ActorPicture.Picture);
             }

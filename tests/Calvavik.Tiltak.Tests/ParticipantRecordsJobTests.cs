@@ -71,17 +71,21 @@ namespace Calvavik.Tiltak.Tests
             run.Tap("plus_math.png");
             run.Pick("Fraværstype", "Permisjon");
             run.Do($"date {run.After("Start")} {Today.Year}-01-11");
+            run.Do($"time {run.After("Start") + 1} 08:30");
             run.Do($"date {run.After("Slutt")} {Today.Year}-01-12");
+            run.Do($"time {run.After("Slutt") + 1} 15:00");
             run.Type("Fraværsprosent", "50");
             Assert.Contains("Permisjon | 11.01 | 12.01", run.Tap("Lagre"));
 
-            Assert.Contains("entry: 50", run.Tap("Permisjon | 11.01"));
+            var reopened = run.Tap("Permisjon | 11.01");
+            foreach (var shown in new[] { "entry: 50", "time: 08:30", "time: 15:00" })
+                Assert.Contains(shown, reopened);
             run.Type("Fraværsprosent", "40");
             run.Do($"toggle {run.After("Legemelding")}");
             run.Tap("Lagre");
             var saved = run.Tap("Permisjon | 11.01");
             Assert.Contains("entry: 40", saved);
-            Assert.Contains("Legemelding\n[6] switch: on", saved);
+            Assert.Contains("Legemelding\n[8] switch: on", saved);
         }
 
         [Theory]
