@@ -262,7 +262,8 @@ namespace Calvavik.Tiltak.StandIn
                 }
                 case TimePicker timePicker:
                 {
-                    var t = painter.Add("time: " + timePicker.Time.ToString(@"hh\:mm"));
+                    var shown = timePicker.Time.ToString(@"hh\:mm");
+                    var t = painter.Add("time: " + shown);
                     t.Acts["time"] = text =>
                     {
                         if (!TimeSpan.TryParseExact(text.Trim(), @"hh\:mm", CultureInfo.InvariantCulture, out var time))
@@ -272,7 +273,7 @@ namespace Calvavik.Tiltak.StandIn
                         return null;
                     };
                     painter.Line(depth, "[" + t.N + "] " + t.Text + Disabled(timePicker));
-                    texts?.Add(t.Text);
+                    texts?.Add(shown);
                     return;
                 }
                 case Image image when image.Source is StreamImageSource source:
