@@ -146,7 +146,7 @@ namespace Calvavik.Tiltak.Tests
         public void EditCompanyShowsTheSavedChangesOnTheDetailsPage()
         {
             using var run = new AppRun();
-            var name = NewCompany("Endres");
+            var name = NewCompany("Endres+");
             OpenCompany(run, name);
             var form = run.Tap("Edit");
             foreach (var shown in new[] { $"entry \"Firmaets navn\": {name}", "picker: Bygg og anlegg ", "picker: Privat virksomhet ", "picker: Aktiv " })
@@ -157,9 +157,10 @@ namespace Calvavik.Tiltak.Tests
             run.Type("Telefonnummer", "98765432");
             run.Tap("Fortsett");
             run.Type("Adresse", "Torget 2");
+            Assert.Contains("entry: 4306", run.Type("Postnummer og sted", "43a06"));
             var details = run.Tap("Lagre");
             Assert.Contains($"== {name} Ny ==", details);
-            foreach (var text in new[] { "98765432", "Reiseliv og servering", "Torget 2", "Hospiteringsstatus\nAktiv" })
+            foreach (var text in new[] { "98765432", "Reiseliv og servering", "Torget 2", "4306", "Hospiteringsstatus\nAktiv" })
                 Assert.Contains(text, details);
         }
 

@@ -131,6 +131,19 @@ namespace Calvavik.Tiltak.Tests
         }
 
         [Fact]
+        public void EventWithoutATypeOpensForEdit()
+        {
+            using var run = new AppRun();
+            OpenCompany(run, "Bryne Rør");
+            run.Tap("(FACommentAlt)");
+            run.Tap("plus_math.png");
+            run.Type("Beskrivelse", "Uten type");
+            run.Tap("Lagre endringer");
+            run.Do($"tap {run.After("row: ")}");
+            Assert.Contains("picker \"Velg en hendelse\": (none)", run.Tap("Edit"));
+        }
+
+        [Fact]
         public void EventEditBackWithUnsavedChangesAsksAndNeiStays()
         {
             using var run = new AppRun();

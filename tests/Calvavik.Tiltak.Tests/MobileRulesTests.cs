@@ -18,12 +18,12 @@ namespace Calvavik.Tiltak.Tests
             var paging = new ListPaginationMetadata { PageSize = 20 };
             var query = new Query().AddWhere("Suspended", false).AddInclude("Industry");
 
-            var url = Endpoints.GetUrl(typeof(ActorActor), "7", paging, query, new Dictionary<string, string> { { "search", "as" } });
+            var url = Endpoints.GetUrl(typeof(ActorActor), "7", paging, query, new Dictionary<string, string> { { "search", "Berg & Co+" } });
 
-            Assert.StartsWith("http://host/api/Actor/7?paginatedParameters={", url);
-            Assert.Contains("\"PageSize\":20", url);
-            Assert.Contains("&filters={\"Columns\":null,\"Where\":[{\"Suspended\":false}],\"Include\":[\"Industry\"]", url);
-            Assert.EndsWith("&search=as", url);
+            Assert.StartsWith("http://host/api/Actor/7?paginatedParameters=%7B", url);
+            Assert.Contains(Uri.EscapeDataString("\"PageSize\":20"), url);
+            Assert.Contains("&filters=" + Uri.EscapeDataString("{\"Columns\":null,\"Where\":[{\"Suspended\":false}],\"Include\":[\"Industry\"]"), url);
+            Assert.EndsWith("&search=Berg%20%26%20Co%2B", url);
             Assert.Equal("http://host/api/Job?&a=1", Endpoints.GetUrl("Job", urlParams: new Dictionary<string, string> { { "a", "1" } }));
             Assert.Throws<NotImplementedException>(() => Endpoints.GetUrl(typeof(string)));
         }

@@ -153,7 +153,7 @@ namespace Calvavik.Tiltak.Tests
 
             Assert.Contains("Helgeland Renhold AS", run.Pick("Interne plasseringer", "Utplasseringer"));
             var external = run.Tap("Andersen Bygg AS");
-            foreach (var row in new[] { "== Arbeidstrening ==", "Utplassert hos\nAndersen Bygg AS", "Kontakt (1)\nPer Olsen", "50%", "Dager\n21", "Oppholdstid (dager)\n61" })
+            foreach (var row in new[] { "== Arbeidstrening ==", "Utplassert hos\nAndersen Bygg AS", "Kontakt (1)\nPer Olsen", "50%", "Dager\n21", "Oppholdstid (dager)\n61", "Første\nNei" })
                 Assert.Contains(row, external);
         }
     }

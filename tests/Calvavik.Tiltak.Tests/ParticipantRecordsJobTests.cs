@@ -1,4 +1,8 @@
 using System;
+using System.Linq;
+using Calvavik.Tiltak.Entities.Entities;
+using Calvavik.Tiltak.Entities.Helpers;
+using Calvavik.Tiltak.Mobile.Services;
 using Xunit;
 
 namespace Calvavik.Tiltak.Tests
@@ -71,11 +75,13 @@ namespace Calvavik.Tiltak.Tests
             run.Tap("plus_math.png");
             run.Pick("Fraværstype", "Permisjon");
             run.Do($"date {run.After("Start")} {Today.Year}-01-11");
-            run.Do($"time {run.After("Start") + 1} 08:30");
+            run.Do($"time {run.After("Start") + 1} 15:00");
             run.Do($"date {run.After("Slutt")} {Today.Year}-01-12");
-            run.Do($"time {run.After("Slutt") + 1} 15:00");
+            run.Do($"time {run.After("Slutt") + 1} 08:30");
             run.Type("Fraværsprosent", "50");
             Assert.Contains("Permisjon | 11.01 | 12.01", run.Tap("Lagre"));
+            var absences = new GenericRestService<AbsenceAbsence>(null).Get(new ListPaginationMetadata { PageSize = 1000 }).GetAwaiter().GetResult();
+            Assert.Equal(2, absences.Single(a => a.StartDateTime == new DateTime(Today.Year, 1, 11, 15, 0, 0)).CalendarDays);
 
             var reopened = run.Tap("Permisjon | 11.01");
             foreach (var shown in new[] { "entry: 50", "time: 08:30", "time: 15:00" })

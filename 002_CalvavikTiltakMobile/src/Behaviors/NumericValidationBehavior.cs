@@ -24,10 +24,10 @@ namespace Calvavik.Tiltak.Mobile.Behaviors
         {
             if (!string.IsNullOrWhiteSpace(args.NewTextValue))
             {
-                // Only the last character is removed, but setting Text raises TextChanged again.
-                // So a pasted "12ab" is trimmed to "12a", then to "12".
+                // Every non-digit is removed wherever it stands, so a pasted "12ab" becomes "12" and
+                // "43a06" becomes "4306".
                 bool isValid = args.NewTextValue.ToCharArray().All(x => char.IsDigit(x));
-                ((Entry)sender).Text = isValid ? args.NewTextValue : args.NewTextValue.Remove(args.NewTextValue.Length - 1);
+                ((Entry)sender).Text = isValid ? args.NewTextValue : new string(args.NewTextValue.Where(char.IsDigit).ToArray());
             }
         }
     }

@@ -35,7 +35,7 @@ namespace Calvavik.Tiltak.Mobile.Dto
         public BrRegInstitutionSector InstitusjonellSektorkode { get; set; }
         public bool RegistrertIForetaksregisteret { get; set; }
         public bool RegistrertIStiftelsesregisteret { get; set; }
-        public bool RregistrertIFrivillighetsregisteret { get; set; }
+        public bool RegistrertIFrivillighetsregisteret { get; set; }
         public bool Konkurs { get; set; }
         public bool UnderAvvikling { get; set; }
         public bool RegistrertIMvaregisteret { get; set; }

@@ -89,22 +89,22 @@ namespace Calvavik.Tiltak.Mobile.Helpers
 
             if (paginatedParameters != null)
             {
-                // Paging and filters are serialized to JSON and appended as query values.
-                result.Append("?paginatedParameters=" + JsonConvert.SerializeObject(paginatedParameters));
+                // Paging and filters are serialized to JSON and appended as escaped query values.
+                result.Append("?paginatedParameters=" + Uri.EscapeDataString(JsonConvert.SerializeObject(paginatedParameters)));
                 appendedParams = true;
             }
 
             if (filters != null)
             {
                 // '?' only when nothing was appended yet, otherwise '&'.
-                result.Append($"{(appendedParams ? '&' : '?')}filters=" + JsonConvert.SerializeObject(filters));
+                result.Append($"{(appendedParams ? '&' : '?')}filters=" + Uri.EscapeDataString(JsonConvert.SerializeObject(filters)));
                 appendedParams = true;
             }
 
             if (urlParams != null && urlParams.Count > 0)
             {
                 // When urlParams come first, the output starts "?&". For example, controller "Job"
-                // with {a=1} gives ".../Job?&a=1". Keys and values are appended as given.
+                // with {a=1} gives ".../Job?&a=1". Keys and values are escaped.
                 if (!appendedParams)
                 {
                     result.Append("?");
@@ -113,7 +113,7 @@ namespace Calvavik.Tiltak.Mobile.Helpers
 
                 foreach (var param in urlParams)
                 {
-                    result.Append("&" + param.Key + "=" + param.Value);
+                    result.Append("&" + Uri.EscapeDataString(param.Key) + "=" + Uri.EscapeDataString(param.Value));
                 }
             }
 

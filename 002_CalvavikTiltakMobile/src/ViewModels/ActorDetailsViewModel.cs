@@ -211,7 +211,7 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
         {
             get
             {
-                if (!ShowPicture)
+                if (HidePicture)
                     return null;
 
                 // The stream factory runs each time the image is loaded, giving a fresh

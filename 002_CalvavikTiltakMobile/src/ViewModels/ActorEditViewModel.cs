@@ -444,7 +444,7 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
             byte[] imageAsBytes = null;
             using (var memoryStream = new MemoryStream())
             {
-                file.GetStream().CopyTo(memoryStream);
+                using (var stream = file.GetStream()) stream.CopyTo(memoryStream);
                 imageAsBytes = memoryStream.ToArray();
             }
             return imageAsBytes;

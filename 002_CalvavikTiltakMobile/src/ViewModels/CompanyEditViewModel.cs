@@ -346,10 +346,11 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
 
         public async void LoadCompany(int companyId)
         {
+            // A failed request keeps the empty model instead of leaving none.
             Model = await _actorServ.Get(companyId, new Query()
                 .AddInclude("Industry")
                 .AddInclude("EmployedInNavigation")
-                .AddInclude("DeploymentStatus"));
+                .AddInclude("DeploymentStatus")) ?? Model;
             // Appended to the "Endre" title, so after a load with the name "Acme" the title reads
             // "Endre - Acme".
             PageTitle += $" - {Model.Name}";

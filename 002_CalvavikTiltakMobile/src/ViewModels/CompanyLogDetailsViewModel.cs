@@ -121,8 +121,8 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
 
         public ActorInteractionLogType SelectedLogType
         {
-            // Throws when no log type is set yet, because LogType is read without a null check.
-            get => LogTypes.FirstOrDefault(e => e.InteractionLogTypeId == LogType.InteractionLogTypeId);
+            // Null while no log type is set yet, as for a new entry.
+            get => LogTypes.FirstOrDefault(e => e.InteractionLogTypeId == LogType?.InteractionLogTypeId);
             set
             {
                 LogType = value;
@@ -345,6 +345,9 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
                             if (toDo != null)
                             {
                                 Item.ToDoId = toDo.ToDoId;
+                                // A second save, after the entry's own save failed, then updates
+                                // this task instead of creating another.
+                                Item.ToDo.ToDoId = toDo.ToDoId;
                             }
                         }
                     }

@@ -118,9 +118,9 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
             }
             finally
             {
-                // Reflects only this batch, so a later empty page can report no data while earlier
-                // rows are still shown.
-                HasData = output.Any();
+                // Rows already shown count too, so a later empty page keeps the list marked as
+                // having data.
+                HasData = output.Any() || Logs.Any();
                 HasNoData = !HasData;
                 IsBusy = false;
             }

@@ -109,6 +109,10 @@ namespace Calvavik.Tiltak.Mobile.ViewModels
         {
             bool success = false;
 
+            // Nothing to save while the jobs are not loaded, as when the load failed or the page is
+            // left before it ends.
+            if (WorkOffers == null) return success;
+
             // This block does 2 things: Spot the rows that are currently set to 'isSelected' but aren't in the _offerState meaning we need to add those.
             // It spot jobIds which are in _offerState but not is part of the selectedRows as well, meaning we need to remove those.
             // It both of those criteria are false, there's no change.

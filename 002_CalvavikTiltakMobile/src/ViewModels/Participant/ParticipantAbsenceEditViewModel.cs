@@ -358,9 +358,8 @@ namespace Calvavik.Tiltak.Mobile.ViewModels.Participant
             }
             else
             {
-                // Days truncates partial days. For example, the 1st at 12:00 to the 3rd at 08:00
-                // is 1 day 20 hours, which gives 1 + 1 = 2.
-                Model.CalendarDays = EndDate.Subtract(StartDate).Days + 1;
+                // Counts dates, not hours: the 1st at 12:00 to the 3rd at 08:00 gives 2 + 1 = 3.
+                Model.CalendarDays = EndDate.Date.Subtract(StartDate.Date).Days + 1;
             }
         }
 

@@ -207,9 +207,8 @@ namespace Calvavik.Tiltak.Mobile.ViewModels.Participant
         {
             get
             {
-                // Only checks whether the value is present. A value that is present but false
-                // still shows "Ja".
-                if (Model?.CcFirstOfPlacingType == null)
+                // A missing value shows "Nei", as false does.
+                if (Model?.CcFirstOfPlacingType != true)
                     return "Nei";
 
                 return "Ja";

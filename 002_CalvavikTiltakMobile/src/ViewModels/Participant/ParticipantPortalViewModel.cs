@@ -86,14 +86,20 @@ namespace Calvavik.Tiltak.Mobile.ViewModels.Participant
         }
 
         /// <summary>
-        /// Replaces Actor with the fetched copy; if the request throws, IsBusy stays true.
+        /// Replaces Actor with the fetched copy; a failed request keeps the actor passed in.
         /// </summary>
         public async void LoadData()
         {
             IsBusy = true;
             var serv = new ActorService(Navigation);
             var q = new Query().AddInclude("ActorPicture");
-            Actor = await serv.Get(Actor.ActorId, q);
+            try
+            {
+                Actor = await serv.Get(Actor.ActorId, q) ?? Actor;
+            }
+            catch (Exception)
+            {
+            }
             IsBusy = false;
         }
     }

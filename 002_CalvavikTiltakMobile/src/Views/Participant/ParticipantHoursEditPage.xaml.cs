@@ -49,6 +49,7 @@ namespace Calvavik.Tiltak.Mobile.Views.Participant
             if (!_isInitialized)
             {
                 _vm.Initialize();
+                _isInitialized = true;
             }
         }
 
