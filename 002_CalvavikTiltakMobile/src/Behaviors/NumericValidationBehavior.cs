@@ -26,8 +26,7 @@ namespace Calvavik.Tiltak.Mobile.Behaviors
             {
                 // Every non-digit is removed wherever it stands, so a pasted "12ab" becomes "12" and
                 // "43a06" becomes "4306".
-                bool isValid = args.NewTextValue.ToCharArray().All(x => char.IsDigit(x));
-                ((Entry)sender).Text = isValid ? args.NewTextValue : new string(args.NewTextValue.Where(char.IsDigit).ToArray());
+                ((Entry)sender).Text = new string(args.NewTextValue.Where(char.IsDigit).ToArray());
             }
         }
     }
